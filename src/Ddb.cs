@@ -291,7 +291,7 @@ namespace Utilities
 					}
 					else if (ntype==typeof(byte[]))
 					{
-						row[i] = (byte)0;
+						row[i] = new byte[0];
 						r = true;
 					}
 				}
