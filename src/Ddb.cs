@@ -241,6 +241,10 @@ namespace Utilities
 				row[column] = value;
 			else if (ntype==typeof(byte))
 				row[column] = value;
+			else if (ntype==typeof(double))
+				row[column] = value;
+			else if (ntype==typeof(long))
+				row[column] = value;
 		}
 
 		/// <summary>
@@ -333,9 +337,9 @@ namespace Utilities
 			int ivalue;
 			try
 			{
-				// The value goes through Int64 and is then narrowed without overflow checking, so
-				// 4294967297 becomes 1. Doubles are rounded, so 2.5 becomes 2 and 3.5 becomes 4.
-				ivalue = (int)Convert.ToInt64(value);
+				// The value goes through Int64 and is then narrowed with overflow checking, so
+				// 4294967297 gives the default. Doubles are rounded, so 2.5 becomes 2 and 3.5 becomes 4.
+				ivalue = checked((int)Convert.ToInt64(value));
 			}
 			catch (Exception)
 			{
@@ -468,7 +472,7 @@ namespace Utilities
 					result[cTable.TableName+"."+cTable.Columns[j].ColumnName] = crows[i][cTable.Columns[j].ColumnName];
 				}
 				//Search parent table for matching row
-				DataRow[] prows = pTable.Select(pCol+" = "+crows[i][cCol]);
+				DataRow[] prows = crows[i][cCol]==System.DBNull.Value ? new DataRow[0] : pTable.Select(pCol+" = '"+crows[i][cCol].ToString().Replace("'","''")+"'");
 				if (prows.Length==1)
 				{
 					//Copy parent table data to result

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 
@@ -84,7 +85,7 @@ namespace Utilities
 			string[] lines = new string[1];
 			// Newlines are replaced so each entry stays on one line. The timestamp must be 23
 			// characters to match the parsing in LogEvent.
-			lines[0] = string.Format("{0:"+DATE_TIME_FORMAT+"}",DateTime.Now)+" "+line.Replace(Environment.NewLine,""+LINE_SEPERATOR);
+			lines[0] = string.Format(new CultureInfo("en-US"),"{0:"+DATE_TIME_FORMAT+"}",DateTime.Now)+" "+line.Replace(Environment.NewLine,""+LINE_SEPERATOR);
 			// Keeps at most max_lines older lines plus the new one, so with the default 1000 the
 			// file holds up to 1001 lines.
 			if (activity_lines.Length>max_lines)
@@ -194,7 +195,7 @@ namespace Utilities
 			}
 			string[] lines = new string[1];
 			// Only "\r\n" is replaced here; a bare "\n" would split the entry across lines.
-			lines[0] = string.Format("{0:"+DATE_TIME_FORMAT+"}",DateTime.Now)+" "+line.Replace("\r\n",""+LINE_SEPERATOR);
+			lines[0] = string.Format(new CultureInfo("en-US"),"{0:"+DATE_TIME_FORMAT+"}",DateTime.Now)+" "+line.Replace("\r\n",""+LINE_SEPERATOR);
 			if (error_lines.Length>max_lines)
 			{
 				Array.Resize(ref lines,max_lines+1);
@@ -239,7 +240,7 @@ namespace Utilities
 			string[] lines = new string[1];
 			// The code is written before SEPERATOR so LogEvent can split it back out; newlines in
 			// the code itself are not replaced.
-			lines[0] = string.Format("{0:"+DATE_TIME_FORMAT+"}",DateTime.Now)+" "+code+SEPERATOR+message.Replace("\r\n",""+LINE_SEPERATOR);
+			lines[0] = string.Format(new CultureInfo("en-US"),"{0:"+DATE_TIME_FORMAT+"}",DateTime.Now)+" "+code+SEPERATOR+message.Replace("\r\n",""+LINE_SEPERATOR);
 			if (error_lines.Length>max_lines)
 			{
 				Array.Resize(ref lines,max_lines+1);

@@ -54,13 +54,14 @@ namespace Utilities
 			else // Because the Excecute function has a limit of 255 chars replaced.
 			{
 				// For long text, the first match is found and selected, then the selection's text
-				// is overwritten, so only that one occurrence is replaced.
+				// is overwritten, so only that one occurrence is replaced. Without a match nothing
+				// is changed.
 				wordApp.Selection.Find.ClearFormatting();
 				wordApp.Selection.Find.Text = (string)findText;
-				wordApp.Selection.Find.Execute(ref findText, ref Missing, ref Missing,
+				if (wordApp.Selection.Find.Execute(ref findText, ref Missing, ref Missing,
 					ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing,
-					ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing);
-				wordApp.Selection.Text = (string)replaceText;
+					ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing))
+					wordApp.Selection.Text = (string)replaceText;
 			}
 		}
 
@@ -76,7 +77,7 @@ namespace Utilities
 			try 
 			{
 				string dir = Path.GetDirectoryName(filename);
-				if (!Directory.Exists(dir))
+				if (!String.IsNullOrEmpty(dir) && !Directory.Exists(dir))
 					Directory.CreateDirectory(dir);
 				//Export doc as PDF
 				WdExportFormat	ExportFormat	= WdExportFormat.wdExportFormatPDF;

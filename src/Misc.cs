@@ -105,7 +105,7 @@ namespace Utilities
 
         /// <summary>
         /// Creates any missing parent directory, then overwrites the file. Any failure returns
-        /// false, and the streams are not closed on that path.
+        /// false, and the file is closed on that path too.
         /// </summary>
         public static bool SaveFileData (string filename, byte[] data)
         {
@@ -117,14 +117,15 @@ namespace Utilities
                     Directory.CreateDirectory (Path.GetDirectoryName (filename));
                 }
 
-                FileStream FS = new FileStream (filename, FileMode.Create);
+                using (FileStream FS = new FileStream (filename, FileMode.Create))
+                {
+                    //W is a BinaryWriter object
+                    BinaryWriter W = new BinaryWriter (FS);
 
-                //W is a BinaryWriter object
-                BinaryWriter W = new BinaryWriter (FS);
-
-                W.Write (data);
-                W.Close ();
-                FS.Close ();
+                    W.Write (data);
+                    W.Close ();
+                    FS.Close ();
+                }
                 return true;
             }
             catch (Exception)

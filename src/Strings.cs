@@ -339,8 +339,9 @@ namespace Utilities
         }
 
         /// <summary>
-        /// Splits on the lowest-priority operator first, so "10-2*3" gives 10 - 6 = 4. The check is
-        /// "&gt; 0" so a leading minus is treated as a sign, not an operator. Percent signs are
+        /// Splits on the lowest-priority operator first, so "10-2*3" gives 10 - 6 = 4. "+" is split
+        /// before "-" and "*" before "/", so "10-2+3" gives 11 and "8/2*4" gives 16. A minus that
+        /// only leads the string is treated as a sign, not an operator. Percent signs are
         /// removed and "$" is allowed.
         /// </summary>
         public static decimal Calculation (string str)
@@ -348,23 +349,32 @@ namespace Utilities
             decimal result = new decimal (0);
             str = str.Replace ("%", "");
 
-            if (str.IndexOf ("-") > 0)
+            if (str.IndexOf ("+") > 0)
+            {
+                string[] arr = str.Split ('+');
+
+                result = Calculation (arr[0]);
+                for (int i = 1; i < arr.Length; i++)
+                {
+                    result += Calculation (arr[i]);
+                }
+            }
+            else if (str.LastIndexOf ("-") > 0)
             {
                 string[] arr = str.Split ('-');
-
                 result = Calculation (arr[0]);
                 for (int i = 1; i < arr.Length; i++)
                 {
                     result -= Calculation (arr[i]);
                 }
             }
-            else if (str.IndexOf ("+") > 0)
+            else if (str.IndexOf ("*") > 0)
             {
-                string[] arr = str.Split ('+');
+                string[] arr = str.Split ('*');
                 result = Calculation (arr[0]);
                 for (int i = 1; i < arr.Length; i++)
                 {
-                    result += Calculation (arr[i]);
+                    result *= Calculation (arr[i]);
                 }
             }
             else if (str.IndexOf ("/") > 0)
@@ -375,15 +385,6 @@ namespace Utilities
                 {
                     // A zero divisor throws DivideByZeroException; it is not caught here.
                     result /= Calculation (arr[i]);
-                }
-            }
-            else if (str.IndexOf ("*") > 0)
-            {
-                string[] arr = str.Split ('*');
-                result = Calculation (arr[0]);
-                for (int i = 1; i < arr.Length; i++)
-                {
-                    result *= Calculation (arr[i]);
                 }
             }
             else

@@ -68,7 +68,7 @@ namespace Utilities.Tests
 			Assert.Equal(date, Ddb.GetDateTimeValue(row, "Date"));
 			Assert.Equal(3, Ddb.StrLen(row, "String"));
 
-			Assert.Equal(1, Ddb.GetInt(4294967297L, 9));
+			Assert.Equal(9, Ddb.GetInt(4294967297L, 9));
 			Assert.Equal(2.5m, Ddb.GetDecimal(2.5m, 9m));
 			Assert.Equal(1.5, Ddb.GetDouble(1.5, 9.0));
 		}
@@ -104,8 +104,10 @@ namespace Utilities.Tests
 
 			Ddb.SetValue(row, "String", "abcdefgh", table);
 			Ddb.SetValue(row, "Int", 3, table);
+			Ddb.SetValue(row, "Double", 1.5, table);
 			Assert.Equal("abcde", row["String"]);
 			Assert.Equal(3, row["Int"]);
+			Assert.Equal(1.5, row["Double"]);
 
 			Ddb.SetValue(row, "String", DBNull.Value, table);
 			Assert.Equal("", row["String"]);
@@ -147,6 +149,15 @@ namespace Utilities.Tests
 			DataTable filtered = Ddb.JoinTables(customers, orders, "Id", "CustomerId", "Id = 2");
 			Assert.Equal(1, filtered.Rows.Count);
 			Assert.Equal(2, filtered.Rows[0]["Order.Id"]);
+
+			// A string key is matched as a value, and a child with no key gets no parent.
+			DataTable pets = new DataTable("Pet");
+			pets.Columns.Add("Owner", typeof(string));
+			pets.Rows.Add("Ann");
+			pets.Rows.Add(DBNull.Value);
+			joined = Ddb.JoinTables(customers, pets, "Name", "Owner");
+			Assert.Equal(7, joined.Rows[0]["Customer.Id"]);
+			Assert.Equal(DBNull.Value, joined.Rows[1]["Customer.Id"]);
 		}
 
 		[Fact]

@@ -61,6 +61,19 @@ namespace Utilities.Tests
 		}
 
 		[Fact]
+		public void LogsReadBackUnderACultureWithAnotherDateSeparator()
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+
+			log.Activity("one");
+			log.Error("plain");
+			log.Error("E1", "bad");
+
+			Assert.Equal("one", log.GetActivity()[0].Message);
+			Assert.Equal(2, log.GetErrors().Length);
+		}
+
+		[Fact]
 		public void LinesThatDoNotParseAreLeftOut()
 		{
 			CultureInfo.CurrentCulture = new CultureInfo("en-US");

@@ -49,6 +49,12 @@ namespace Utilities.Tests
 
 			Assert.True(MSWord.SaveAsPDF(doc, pdf));
 			Assert.Equal("A " + longText + " and NAME", File.ReadAllText(pdf));
+
+			// Text that is not there leaves the document as it was.
+			doc = Open("A NAME");
+			MSWord.FindAndReplace(app, "ABSENT", longText);
+			Assert.True(MSWord.SaveAsPDF(doc, pdf));
+			Assert.Equal("A NAME", File.ReadAllText(pdf));
 		}
 
 		[Fact]

@@ -86,6 +86,9 @@ namespace Utilities.Tests
 			Assert.Equal(7.50m, Strings.Calculation("$5+$2.50"));
 			Assert.Equal(-2m, Strings.Calculation("-5+3"));
 			Assert.Equal(2m, Strings.Calculation("8/2/2"));
+			Assert.Equal(11m, Strings.Calculation("10-2+3"));
+			Assert.Equal(16m, Strings.Calculation("8/2*4"));
+			Assert.Equal(-8m, Strings.Calculation("-5-3"));
 			Assert.Equal(50m, Strings.Calculation("50%"));
 			Assert.Throws<DivideByZeroException>(() => Strings.Calculation("1/0"));
 		}
