@@ -21,7 +21,6 @@ namespace Utilities
 			// return null instead of throwing.
 			try
 			{
-				object temp = row[column];
 				// A DBNull cell is overwritten in the row itself, so reading changes the row's
 				// data. Column types not listed here keep DBNull.
 				if (row[column]==System.DBNull.Value)

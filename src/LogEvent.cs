@@ -40,7 +40,7 @@ namespace Utilities
 				// text. Any parse failure leaves Message empty, and the log readers drop such
 				// events.
 				string stime = line.Substring(0,23);
-				Time = DateTime.ParseExact(stime.Substring(0, stime.Length), Logging.DATE_TIME_FORMAT, new CultureInfo("en-US"));
+				Time = DateTime.ParseExact(stime, Logging.DATE_TIME_FORMAT, new CultureInfo("en-US"));
 				if (type==TYPE_ERROR)
 				{
 					// Error text is code, " - ", then message; without the separator the code is

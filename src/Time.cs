@@ -216,8 +216,7 @@ namespace Utilities
 
         public static DateTime StartOfTomorrow ()
         {
-            DateTime temp = DateTime.Now;
-            return (temp.Date.AddDays (1));
+            return DateTime.Now.Date.AddDays (1);
         }
 
         /// <summary>
