@@ -39,7 +39,7 @@ namespace Utilities
 		private int _timeout;
 		private System.Windows.Forms.Timer _timer = null;
 		private LASTINPUTINFO _lastInputInf = new LASTINPUTINFO();
-		private InactiveEventHandler d;
+		private InactiveEventHandler _timeoutHandler;
 
 		/// <summary>
 		/// Event delegate for dealing with timeout events
@@ -50,12 +50,12 @@ namespace Utilities
 			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add
 			{
-				d += value;
+				_timeoutHandler += value;
 			}
 			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove
 			{
-				d -= value;
+				_timeoutHandler -= value;
 			}
 		}
 
@@ -121,8 +121,8 @@ namespace Utilities
 			if (time > _timeout)
 			{
 				Stop();
-				if (d != null)
-					d();
+				if (_timeoutHandler != null)
+					_timeoutHandler();
 			}
 		}
 	}

@@ -168,11 +168,11 @@ namespace Utilities
 			}
 			for (int i=0;i<count && i<activity_lines.Length;i++)
 			{
-				LogEvent event2 = new LogEvent(LogEvent.TYPE_ACTIVITY,activity_lines[i]);
-				if (event2.Message.Length>0)
+				LogEvent log_event = new LogEvent(LogEvent.TYPE_ACTIVITY,activity_lines[i]);
+				if (log_event.Message.Length>0)
 				{
 					Array.Resize(ref log,log.Length+1);
-					log[log.Length-1] = event2;
+					log[log.Length-1] = log_event;
 				}
 			}
 			return log;
@@ -318,13 +318,13 @@ namespace Utilities
 			}
 			for (int i=0;i<count && i<error_lines.Length;i++)
 			{
-				LogEvent event2 = new LogEvent(LogEvent.TYPE_ERROR,error_lines[i]);
+				LogEvent log_event = new LogEvent(LogEvent.TYPE_ERROR,error_lines[i]);
 				// Lines that fail to parse have an empty Message and are skipped, so fewer than
 				// count events may be returned.
-				if (event2.Message.Length>0)
+				if (log_event.Message.Length>0)
 				{
 					Array.Resize(ref log,log.Length+1);
-					log[log.Length-1] = event2;
+					log[log.Length-1] = log_event;
 				}
 			}
 			return log;
